@@ -17,7 +17,7 @@ public class UI_1 : MonoBehaviour, IBeginDragHandler, IDragHandler, IEndDragHand
     /// <summary>
     /// 操作
     /// </summary>
-    public 操作_1 操作_;
+    public 操作 操作_;
     /// <summary>
     /// 生成位置
     /// </summary>
@@ -221,7 +221,7 @@ public class UI_1 : MonoBehaviour, IBeginDragHandler, IDragHandler, IEndDragHand
                 {
                     GameObject obj = Instantiate(数据储存.瓦片数据.T_瓦片_js1, Ti网格1位置.transform);
                     obj.transform.position = Ti网格1.GetCellCenterWorld(v3int1);
-                    操作_ = obj.GetComponent<操作_1>();
+                    操作_ = obj.GetComponent<操作>();
                     Ti网格2.SetTile(v3int1, null);
                 }
                 else if (data.xy[y2][x2] == 4)

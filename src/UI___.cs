@@ -38,13 +38,13 @@ public class UI_按钮 : MonoBehaviour
     }
     public void Start()
     {
+        数据储存_.JS_数据_.i_最大关卡 = PlayerPrefs.GetInt("xt最大关卡");
         读取数据();
         关卡数据();
         关卡我的();
         编辑我的();
         关卡收藏();
         关卡我的_();
-        数据储存_.JS_数据_.i_最大关卡 = PlayerPrefs.GetInt("xt最大关卡");
     }
     #region 读取地图
     void OnEnable()

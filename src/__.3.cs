@@ -22,12 +22,12 @@ public class 操作 : MonoBehaviour
 
     void 停止移动()
     {
-        // 测试 picks the owner: false means UI.uI drives play, true means the editor test run drives
+        // 测试 picks the owner: false means UI_1.uI drives play, true means the editor test run drives
         // it; each side clears its own flag and direction.
         if (!测试)
         {
-            UI.uI.移动 = false;
-            UI.uI.wsad = null;
+            UI_1.uI.移动 = false;
+            UI_1.uI.wsad = null;
            
         }
         else

@@ -1,7 +1,6 @@
 using System.IO;               //保存文件
 using UnityEngine;
 using UnityEngine.UI;           //Ui控件
-using UnityEngine.Rendering;
 using UnityEngine.SceneManagement;     //加载场景
 
 using UnityEngine.EventSystems;
@@ -13,7 +12,7 @@ public class 编辑操作 : MonoBehaviour, IBeginDragHandler, IEventSystemHandle
 
     public Vector3 开始;//按下的坐标
     public Vector3 结束;//抬起的坐标
-    public 操作_1 操作_;
+    public 操作 操作_;
     public string wsad; 
     public bool 移动;
     void Awake()

@@ -41,7 +41,7 @@ public class 单关卡生成 : MonoBehaviour
                 {
                     GameObject obj = Instantiate(数据储存.瓦片数据.T_瓦片_js1, Ti网格1位置.transform);
                     obj.transform.position = Ti网格1.GetCellCenterWorld(v3int1);
-                    编辑操作.编辑操作_.操作_ = obj.GetComponent<操作_1>();
+                    编辑操作.编辑操作_.操作_ = obj.GetComponent<操作>();
                     // The character is placed in test mode, and the goal is set to mode 2 so
                     // reaching it only stops movement.
                     编辑操作.编辑操作_.操作_.测试 = true;
