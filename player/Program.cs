@@ -25,6 +25,7 @@ public static partial class Player
         Engine.Reset();
         数据 = 资产();
         Engine.Scenes["主界面"] = 主界面;
+        Engine.Scenes["系统"] = 系统;
         Engine.Load("主界面");
     }
 
@@ -33,14 +34,22 @@ public static partial class Player
     {
         var w = line.Split(' ', StringSplitOptions.RemoveEmptyEntries);
         if (w.Length == 0) return true;
-        float F(int i) => float.Parse(w[i]);
-        string 路径 = w.Length > 1 ? w[^1] : null;
+        if (w[0] == "quit") return false;
         int frames = 1;
+        try { frames = 命令(w); }
+        catch (Exception e) { Engine.Log(e); }
+        for (int i = 0; i < frames && !Application.quitting; i++) Engine.Frame();
+        return !Application.quitting;
+    }
+
+    private static int 命令(string[] w)
+    {
+        float F(int i) => float.Parse(w[i]);
+        string 路径 = w[^1];
         switch (w[0])
         {
-            case "quit": return false;
             case "show": Console.Write(Show()); break;
-            case "wait": frames = int.Parse(w[1]); break;
+            case "wait": return int.Parse(w[1]);
             case "key": Input.keysDown.Add(Enum.Parse<KeyCode>(w[1])); break;
             case "click": 点击(w[1], w.Length > 2 ? 路径 : null); break;
             case "type": 找(w[1]).GetComponent<InputField>().text = string.Join(' ', w.Skip(2)); break;
@@ -51,39 +60,34 @@ public static partial class Player
             case "drag":
                 Input.mousePosition = new Vector3(F(1), F(2), 0);
                 var 面板 = w.Length > 5 ? 行为(找(路径)) : null;
-                if (面板 == null) foreach (var h in Engine.Behaviours().OfType<IBeginDragHandler>()) 安全(() => h.OnBeginDrag(new PointerEventData()));
+                if (面板 == null) foreach (var h in Engine.Behaviours().OfType<IBeginDragHandler>()) h.OnBeginDrag(new PointerEventData());
                 else 面板.ForEach(b => Engine.Send(b, "OnBeginDrag"));
                 Input.mousePosition = new Vector3(F(3), F(4), 0);
                 if (面板 == null)
                 {
-                    foreach (var h in Engine.Behaviours().OfType<IDragHandler>()) 安全(() => h.OnDrag(new PointerEventData()));
-                    foreach (var h in Engine.Behaviours().OfType<IEndDragHandler>()) 安全(() => h.OnEndDrag(new PointerEventData()));
+                    foreach (var h in Engine.Behaviours().OfType<IDragHandler>()) h.OnDrag(new PointerEventData());
+                    foreach (var h in Engine.Behaviours().OfType<IEndDragHandler>()) h.OnEndDrag(new PointerEventData());
                 }
                 else 面板.ForEach(b => { Engine.Send(b, "OnDrag"); Engine.Send(b, "抬起"); });
                 break;
-            default: Console.Error.WriteLine("unknown command: " + line); frames = 0; break;
+            default: Console.Error.WriteLine("unknown command: " + string.Join(' ', w)); return 0;
         }
-        for (int i = 0; i < frames && !Application.quitting; i++) Engine.Frame();
-        return !Application.quitting;
+        return 1;
     }
 
     private static List<MonoBehaviour> 行为(GameObject g) =>
         Engine.Behaviours().Where(b => b.gameObject == g).ToList();
 
-    private static void 安全(Action a)
-    {
-        try { a(); }
-        catch (Exception e) { Engine.Log(e); }
-    }
-
     /// <summary>
-    /// A button: the public method of that name on the first active behaviour that has it, the one on
-    /// the object at 路径 first (快速收起方法 is on two panels).
+    /// A button: the public method of that name on the active behaviour of the object at 路径 or its
+    /// nearest parent that has it, else on the first one in the scene; a Text or GameObject parameter
+    /// is the object at 路径, a string one is 路径 itself (the close button plays Animator.Play("关闭")).
     /// </summary>
     private static void 点击(string 方法, string 路径)
     {
-        var 目标 = 路径 == null ? null : 找(路径);
-        foreach (var b in Engine.Behaviours().OrderBy(b => b.gameObject == 目标 ? 0 : 1))
+        var 上 = new List<GameObject>();
+        for (var t = 路径 == null ? null : 找(路径)?.transform; t is not null; t = t.parent) 上.Add(t.gameObject);
+        foreach (var b in Engine.Components<Behaviour>().OrderBy(b => 上.Contains(b.gameObject) ? 上.IndexOf(b.gameObject) : 上.Count))
         {
             var m = b.GetType().GetMethod(方法, BindingFlags.Public | BindingFlags.Instance);
             if (m == null) continue;
@@ -98,11 +102,12 @@ public static partial class Player
         Console.Error.WriteLine("no active behaviour has " + 方法);
     }
 
-    /// <summary>Names joined by '/', a number is a child index; the first name is found anywhere in the scene.</summary>
+    /// <summary>Names joined by '/', a number is a child index; the first name is found anywhere in the scene (null if not).</summary>
     public static GameObject 找(string 路径)
     {
         var names = 路径.Split('/');
-        var g = 全部().First(o => o.name == names[0]);
+        var g = 全部().FirstOrDefault(o => o.name == names[0]);
+        if (g is null) return null;
         foreach (var n in names.Skip(1))
             g = int.TryParse(n, out int i) ? g.transform.GetChild(i).gameObject
                 : Enumerable.Range(0, g.transform.childCount).Select(k => g.transform.GetChild(k).gameObject).First(c => c.name == n);

@@ -120,4 +120,48 @@ public static partial class Player
         编辑.tra_主 = 面板("编辑面板", 编辑.transform, 400);
         编辑.快速收起 = 物("快速收起", 编辑.transform, false);
     }
+
+    /// <summary>Ti网格1 is drawn, Ti网格2 holds the wall collider tagged "墙", Ti网格1位置 is the parent of piece and goal.</summary>
+    private static void 网格(Transform 父, out Tilemap 网格1, out Tilemap 网格2, out Transform 位置)
+    {
+        var grid = 物("Grid", 父).transform;
+        网格1 = 物("Ti网格1", grid).AddComponent<Tilemap>();
+        var 墙 = 物("Ti网格2", grid);
+        墙.tag = "墙";
+        网格2 = 墙.AddComponent<Tilemap>();
+        墙.AddComponent<TilemapCollider2D>();
+        位置 = 物("Ti网格1位置", grid).transform;
+    }
+
+    /// <summary>An animator with AN_方法 on its object, for its clips' events.</summary>
+    private static Animator 动画(string 名, Transform 父, params AnimationClip[] clips)
+    {
+        var g = 物(名, 父);
+        g.AddComponent<AN_方法>();
+        var a = g.AddComponent<Animator>();
+        a.clips.AddRange(clips);
+        return a;
+    }
+
+    private static void 系统()
+    {
+        var 画布 = 根("Canvas");
+        var ui = 物("UI_1", 画布).AddComponent<UI_1>();
+        ui.数据储存 = 数据;
+        网格(画布, out ui.Ti网格1, out ui.Ti网格2, out ui.Ti网格1位置);
+        ui.关卡显示 = 字("关卡显示", ui.transform);
+        ui.G_obj_关卡 = new GameObject("G_obj_关卡");
+        字("Text", ui.G_obj_关卡.transform);
+
+        var 控制 = 物("动画控制器", 画布).AddComponent<动画控制器>();
+        控制.an_地图_y = 动画("地图", 画布,
+            new AnimationClip { parameter = "yn", value = false, clipEvent = "AN_yn2" },
+            new AnimationClip { parameter = "刷新", value = true, clipEvent = "AN_yn刷新" });
+        // "bo1" turning true shows the list; its close button plays the clip "关闭".
+        控制.关卡列表 = 动画("关卡列表", 画布, new AnimationClip { name = "关闭", clipEvent = "AN_ui2_关闭" });
+        var 列表 = 控制.关卡列表obj = 物("关卡列表obj", 控制.关卡列表.transform, false);
+        控制.关卡列表.clips.Add(new AnimationClip { parameter = "bo1", value = true, activates = 列表 });
+        ui.列表obj = 物("列表", 列表.transform).transform;
+        物("关闭", 列表.transform);
+    }
 }

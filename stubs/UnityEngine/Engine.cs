@@ -20,7 +20,7 @@ namespace UnityEngine
 
         internal static readonly List<GameObject> destroyQueue = new List<GameObject>();
         internal static readonly List<Invocation> invokes = new List<Invocation>();
-        internal static readonly List<(Animator animator, string method, int due)> animationEvents = new List<(Animator, string, int)>();
+        internal static readonly List<(Animator animator, AnimationClip clip, int due)> animationEvents = new List<(Animator, AnimationClip, int)>();
         internal static string pendingScene;
         private static readonly List<Routine> routines = new List<Routine>();
         private static HashSet<(Collider2D, Collider2D)> contacts = new HashSet<(Collider2D, Collider2D)>();
@@ -33,6 +33,8 @@ namespace UnityEngine
             public Invocation(MonoBehaviour owner, string method, int delay, int every)
             { this.owner = owner; this.method = method; due = FrameCount + delay; this.every = every; }
         }
+
+        internal static Action<AnimationClip> Play(Animator a) => clip => animationEvents.Add((a, clip, FrameCount + 1));
 
         internal static int Frames(float seconds) => (int)Math.Round(seconds / Time.deltaTime);
 
@@ -84,7 +86,9 @@ namespace UnityEngine
             foreach (var e in animationEvents.Where(e => e.due <= FrameCount).ToArray())
             {
                 animationEvents.Remove(e);
-                if (e.animator) Message(e.animator.gameObject, e.method);
+                if (!e.animator) continue;
+                e.clip.activates?.SetActive(true);
+                if (e.clip.clipEvent != null) Message(e.animator.gameObject, e.clip.clipEvent);
             }
             foreach (var g in destroyQueue.ToArray()) DestroyNow(g);
             destroyQueue.Clear();

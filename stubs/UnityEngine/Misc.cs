@@ -85,23 +85,30 @@ namespace UnityEngine
         }
     }
 
+    /// <summary>A clip of an animator's controller, as player/ gives it.</summary>
+    public class AnimationClip
+    {
+        /// <summary>The state that Play starts, or the bool and the value it turns to that start the clip.</summary>
+        public string name, parameter;
+        public bool value;
+        /// <summary>The event method sent to the behaviours on the animator's object; an object the clip shows.</summary>
+        public string clipEvent;
+        public GameObject activates;
+    }
+
+    /// <summary>A clip plays on a later frame than the call that starts it, never inside it.</summary>
     public class Animator : Behaviour
     {
-        /// <summary>
-        /// The controller's clips, given by player/: when the bool turns to the value, the clip plays and
-        /// its event method is sent to the behaviours on this object on a later frame.
-        /// </summary>
-        public readonly List<(string parameter, bool value, string clipEvent)> clips = new List<(string, bool, string)>();
+        public readonly List<AnimationClip> clips = new List<AnimationClip>();
         private readonly Dictionary<string, bool> bools = new Dictionary<string, bool>();
         public bool GetBool(string name) => bools.TryGetValue(name, out var v) && v;
         public void SetBool(string name, bool value)
         {
             bool was = GetBool(name);
             bools[name] = value;
-            if (was == value) return;
-            foreach (var c in clips)
-                if (c.parameter == name && c.value == value) Engine.animationEvents.Add((this, c.clipEvent, Engine.FrameCount + 1));
+            if (was != value) clips.FindAll(c => c.parameter == name && c.value == value).ForEach(Engine.Play(this));
         }
+        public void Play(string stateName) => clips.FindAll(c => c.name == stateName).ForEach(Engine.Play(this));
     }
 
     public class Collider2D : Behaviour
