@@ -26,6 +26,7 @@ public static partial class Player
         数据 = 资产();
         Engine.Scenes["主界面"] = 主界面;
         Engine.Scenes["系统"] = 系统;
+        Engine.Scenes["单关卡"] = 单关卡;
         Engine.Load("主界面");
     }
 

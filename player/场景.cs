@@ -164,4 +164,13 @@ public static partial class Player
         ui.列表obj = 物("列表", 列表.transform).transform;
         物("关闭", 列表.transform);
     }
+
+    private static void 单关卡()
+    {
+        var 画布 = 根("Canvas");
+        var 生成 = 物("单关卡生成", 画布).AddComponent<单关卡生成>();
+        生成.数据储存 = 数据;
+        网格(画布, out 生成.Ti网格1, out 生成.Ti网格2, out 生成.Ti网格1位置);
+        物("编辑操作", 画布).AddComponent<编辑操作>();
+    }
 }

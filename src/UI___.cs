@@ -286,9 +286,9 @@ public class UI_按钮 : MonoBehaviour
             string jiema = BJ_显示.DecompressString(zz);
            
             地图缓存(jiema);
-            // 地图缓存 reports failure only through this text; a failed result starts with "输入错误" plus
-            // a part count, so it does not equal this string.
-            if (错误提示.text != "输入错误")
+            // 地图缓存 reports failure only through this text: "输入错误" plus the part count. On success
+            // the decoding in 读取数据 has cleared it.
+            if (!错误提示.text.StartsWith("输入错误"))
             {
                 StartCoroutine(跳转场景());
             }
