@@ -27,6 +27,7 @@ public static partial class Player
         Engine.Scenes["主界面"] = 主界面;
         Engine.Scenes["系统"] = 系统;
         Engine.Scenes["单关卡"] = 单关卡;
+        Engine.Scenes["01_编辑"] = 编辑01;
         Engine.Load("主界面");
     }
 

@@ -173,4 +173,34 @@ public static partial class Player
         网格(画布, out 生成.Ti网格1, out 生成.Ti网格2, out 生成.Ti网格1位置);
         物("编辑操作", 画布).AddComponent<编辑操作>();
     }
+
+    /// <summary>The camera shows 100 screen pixels a world unit, screen (0,0) at world (0,0): a tap at (150, 250) is cell (1,2).</summary>
+    private static void 编辑01()
+    {
+        var 相机 = 根("Main Camera");
+        相机.gameObject.tag = "MainCamera";
+        相机.gameObject.AddComponent<Camera>();
+        相机.position = new Vector3(5, 5, -10);
+
+        var 画布 = 根("Canvas");
+        var bj = 物("BJ_显示", 画布).AddComponent<BJ_显示>();
+        bj.数据储存 = 数据;
+        bj.data = new D_地图数据();
+        bj.data2 = new D_地图数据();
+        bj.ui操作 = 物("ui操作", 画布);
+        bj.tra瓦片列表 = 物("tra瓦片列表", bj.ui操作.transform).transform;
+        foreach (var 名 in new[] { "墙", "起点", "终点", "擦除" }) 物("高亮", 物(名, bj.tra瓦片列表).transform);
+        bj.材料列表 = 物("材料列表", 画布);
+        bj.控制台信息 = 字("控制台信息", 画布);
+        bj.控制台二维信息 = 字("控制台二维信息", 画布);
+        var 网格 = 物("Ti网格1", 画布);
+        网格.tag = "墙";
+        bj.Ti网格1 = 网格.AddComponent<Tilemap>();
+        网格.AddComponent<TilemapCollider2D>();
+        bj.完成UI界面 = 物("完成UI界面", 画布, false);
+        bj.地图编码显示 = 物("地图编码显示", bj.完成UI界面.transform).AddComponent<InputField>();
+        bj.地图编码显示text = 字("地图编码显示text", bj.完成UI界面.transform);
+        bj.最后退出 = 物("最后退出", bj.完成UI界面.transform);
+        bj.编辑操作_ = 物("编辑操作", 画布, false).AddComponent<编辑操作>();
+    }
 }

@@ -68,6 +68,7 @@ namespace UnityEngine
 
         public static void Frame()
         {
+            DestroyQueued();
             StartPending();
             var before = Components<BoxCollider2D>().Where(c => !c.isTrigger).ToDictionary(c => c.transform, c => c.transform.position);
             foreach (var b in Behaviours()) if (b.started) Send(b, "FixedUpdate");
@@ -90,8 +91,7 @@ namespace UnityEngine
                 e.clip.activates?.SetActive(true);
                 if (e.clip.clipEvent != null) Message(e.animator.gameObject, e.clip.clipEvent);
             }
-            foreach (var g in destroyQueue.ToArray()) DestroyNow(g);
-            destroyQueue.Clear();
+            DestroyQueued();
             Input.keysDown.Clear();
             FrameCount++;
             if (pendingScene != null) Load(pendingScene);
@@ -148,6 +148,16 @@ namespace UnityEngine
         {
             foreach (var b in Behaviours())
                 if (b.awoken && !b.started) { b.started = true; Send(b, "Start"); }
+        }
+
+        /// <summary>
+        /// At the end of the frame; also at the start of one, for what player/'s input (which Unity
+        /// handles in the frame before) destroyed.
+        /// </summary>
+        private static void DestroyQueued()
+        {
+            foreach (var g in destroyQueue.ToArray()) DestroyNow(g);
+            destroyQueue.Clear();
         }
 
         private static void DestroyNow(GameObject g)
