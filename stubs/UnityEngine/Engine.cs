@@ -34,15 +34,12 @@ namespace UnityEngine
             { this.owner = owner; this.method = method; due = FrameCount + delay; this.every = every; }
         }
 
-        internal static Action<AnimationClip> Play(Animator a) => clip => animationEvents.Add((a, clip, FrameCount + 1));
-
         internal static int Frames(float seconds) => (int)Math.Round(seconds / Time.deltaTime);
 
         /// <summary>Ends the running game: every object destroyed, stored preferences read again.</summary>
         public static void Reset()
         {
-            foreach (var root in Scene.ToArray()) DestroyNow(root);
-            Scene.Clear(); routines.Clear(); invokes.Clear(); animationEvents.Clear(); contacts.Clear(); destroyQueue.Clear();
+            Unload();
             pendingScene = null; SceneName = null; FrameCount = 0;
             Input.keysDown.Clear(); Application.quitting = false; GUIUtility.systemCopyBuffer = "";
             PlayerPrefs.Unload();
@@ -57,13 +54,18 @@ namespace UnityEngine
                 Console.Error.WriteLine($"场景 {name}: this player does not build it yet");
                 return;
             }
-            foreach (var root in Scene.ToArray()) DestroyNow(root);
-            Scene.Clear(); routines.Clear(); invokes.Clear(); animationEvents.Clear(); contacts.Clear();
+            Unload();
             loading = true;
             try { build(); } finally { loading = false; }
             SceneName = name;
             foreach (var root in Scene.ToArray()) Awaken(root);
             StartPending();
+        }
+
+        private static void Unload()
+        {
+            foreach (var root in Scene.ToArray()) DestroyNow(root);
+            Scene.Clear(); routines.Clear(); invokes.Clear(); animationEvents.Clear(); contacts.Clear(); destroyQueue.Clear();
         }
 
         public static void Frame()

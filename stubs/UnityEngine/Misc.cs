@@ -106,9 +106,13 @@ namespace UnityEngine
         {
             bool was = GetBool(name);
             bools[name] = value;
-            if (was != value) clips.FindAll(c => c.parameter == name && c.value == value).ForEach(Engine.Play(this));
+            if (was != value) Play(c => c.parameter == name && c.value == value);
         }
-        public void Play(string stateName) => clips.FindAll(c => c.name == stateName).ForEach(Engine.Play(this));
+        public void Play(string stateName) => Play(c => c.name == stateName);
+        private void Play(Predicate<AnimationClip> which)
+        {
+            foreach (var c in clips.FindAll(which)) Engine.animationEvents.Add((this, c, Engine.FrameCount + 1));
+        }
     }
 
     public class Collider2D : Behaviour

@@ -19,11 +19,7 @@ namespace UnityEngine
         public static bool operator !=(Object a, Object b) => !(a == b);
 
         /// <summary>Takes effect at the end of the frame; destroying twice is harmless.</summary>
-        public static void Destroy(Object o)
-        {
-            if (o is Component c) o = c.gameObject;
-            if (o is GameObject g) Engine.destroyQueue.Add(g);
-        }
+        public static void Destroy(GameObject o) => Engine.destroyQueue.Add(o);
         public static GameObject Instantiate(GameObject original, Transform parent) => Engine.Clone(original, parent);
     }
 
