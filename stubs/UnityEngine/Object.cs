@@ -6,6 +6,7 @@ using System.Collections.Generic;
 
 namespace UnityEngine
 {
+#pragma warning disable CS0660, CS0661 // == follows Unity; Equals stays by reference for the hash sets
     public class Object
     {
         private string _name;
@@ -107,7 +108,7 @@ namespace UnityEngine
         public Vector3 localScale = new Vector3(1, 1, 1);
         private Transform _parent;
         internal readonly List<Transform> children = new List<Transform>();
-        public Transform parent { get => _parent; set => SetParent(value); }
+        public Transform parent => _parent;
         public int childCount => children.Count;
         public Transform GetChild(int index) => children[index];
         public void SetParent(Transform p)
