@@ -126,11 +126,17 @@ public static partial class Player
     {
         var grid = 物("Grid", 父).transform;
         网格1 = 物("Ti网格1", grid).AddComponent<Tilemap>();
-        var 墙 = 物("Ti网格2", grid);
-        墙.tag = "墙";
-        网格2 = 墙.AddComponent<Tilemap>();
-        墙.AddComponent<TilemapCollider2D>();
+        网格2 = 墙网格("Ti网格2", grid);
         位置 = 物("Ti网格1位置", grid).transform;
+    }
+
+    /// <summary>A tilemap whose tiles are walls: a collider on each, tagged "墙".</summary>
+    private static Tilemap 墙网格(string 名, Transform 父)
+    {
+        var g = 物(名, 父);
+        g.tag = "墙";
+        g.AddComponent<TilemapCollider2D>();
+        return g.AddComponent<Tilemap>();
     }
 
     /// <summary>An animator with AN_方法 on its object, for its clips' events.</summary>
@@ -193,10 +199,7 @@ public static partial class Player
         bj.材料列表 = 物("材料列表", 画布);
         bj.控制台信息 = 字("控制台信息", 画布);
         bj.控制台二维信息 = 字("控制台二维信息", 画布);
-        var 网格 = 物("Ti网格1", 画布);
-        网格.tag = "墙";
-        bj.Ti网格1 = 网格.AddComponent<Tilemap>();
-        网格.AddComponent<TilemapCollider2D>();
+        bj.Ti网格1 = 墙网格("Ti网格1", 画布);
         bj.完成UI界面 = 物("完成UI界面", 画布, false);
         bj.地图编码显示 = 物("地图编码显示", bj.完成UI界面.transform).AddComponent<InputField>();
         bj.地图编码显示text = 字("地图编码显示text", bj.完成UI界面.transform);
