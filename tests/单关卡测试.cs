@@ -5,8 +5,6 @@ using Xunit;
 
 public class 单关卡测试 : 游戏
 {
-    // From the bottom: the piece at (1,1), the goal at (3,2); right stops on (3,1), then up reaches the goal.
-    private static readonly string 转弯 = 码("甲", "11111;13001;10041;11111;", "5,4,1,");
     private static readonly string 竖 = 码("乙", "111;131;101;141;111;", "3,5,1,");
 
     private static Vector3 棋子 => Engine.Components<操作>().Single().transform.position;

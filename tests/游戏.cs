@@ -32,6 +32,9 @@ public abstract class 游戏 : IDisposable
     }
     protected static float 高(string 路径) => ((RectTransform)物(路径).transform).sizeDelta.y;
 
+    // From the bottom: the piece at (1,1), the goal at (3,2); right stops on (3,1), then up reaches the goal.
+    protected static readonly string 转弯 = 码("甲", "11111;13001;10041;11111;", "5,4,1,");
+
     /// <summary>A share code made by the game's own encoder: rows from the bottom, size, origin, author.</summary>
     protected static string 码(string 作者, string 行 = "1111;1301;1041;1111;", string 大小 = "4,4,1,", string 原点 = "0,0,0,") =>
         new BJ_显示().CompressString($"{行}#{大小}#{原点}#{作者}#");

@@ -4,9 +4,6 @@ using Xunit;
 
 public class 系统测试 : 游戏
 {
-    // From the bottom: the piece at (1,1), the goal at (3,2); right stops on (3,1), then up reaches the goal.
-    private static readonly string 转弯 = 码("系统", "11111;13001;10041;11111;", "5,4,1,");
-
     /// <summary>The menu with three built-in levels of this layout, then 进入系统关卡 and N frames.</summary>
     private static void 进入(int 已达 = 0, int 帧 = 25)
     {

@@ -8,7 +8,7 @@ using Xunit;
 public class 编辑测试 : 游戏
 {
     // The piece stops on the cell before the right wall, then a swipe up reaches the goal.
-    private static readonly string[] 转弯 = { "#####", "#..G#", "#...#", "#@..#", "#####" };
+    private static readonly string[] 转弯画 = { "#####", "#..G#", "#...#", "#@..#", "#####" };
 
     /// <summary>Paints rows (from the top: # wall, @ start, G goal) with taps, the bottom-left cell at (1,2).</summary>
     private static void 画(params string[] 行)
@@ -53,7 +53,7 @@ public class 编辑测试 : 游戏
     {
         开始();
         做("click 创建新编辑");
-        画(转弯);
+        画(转弯画);
         做("click 全部清除瓦片", "tap 50 50");
         Assert.Equal("全部清除", 字("控制台信息"));
         Assert.Equal(0, 网格.size.x);
@@ -65,7 +65,7 @@ public class 编辑测试 : 游戏
     {
         开始();
         做("click 创建新编辑");
-        画(转弯);
+        画(转弯画);
         运行();
         Assert.Equal("运行检测", 字("控制台信息"));
         Assert.True(物("编辑操作").activeSelf);
@@ -94,7 +94,7 @@ public class 编辑测试 : 游戏
     {
         开始();
         做("click 创建新编辑");
-        画(转弯);
+        画(转弯画);
         运行();
         做("drag 0 0 300 0", "wait 30");
         Assert.Equal(new Vector3(4.5f, 3.5f, 0), Engine.Components<操作>().Single().transform.position);
@@ -114,7 +114,7 @@ public class 编辑测试 : 游戏
         Assert.Equal(new Vector3Int(1, 2, 0), 关.包围盒.position);
         Assert.Equal("小明", 关.作者);
         做("type 添加输入 " + 码, "click 添加新地图", "wait 25");
-        Assert.Contains(string.Join("\n  ", 转弯), Player.Show());
+        Assert.Contains(string.Join("\n  ", 转弯画), Player.Show());
     }
 
     [Fact]
@@ -122,7 +122,7 @@ public class 编辑测试 : 游戏
     {
         开始(new[] { 码("甲"), 码("乙", "11111;13001;10001;10041;11111;", "5,5,1,", "1,2,0,") });
         做("click 编辑关卡 编辑我的创建栏/1/0/0");
-        Assert.Contains(string.Join("\n  ", 转弯), Player.Show());
+        Assert.Contains(string.Join("\n  ", 转弯画), Player.Show());
         Assert.Equal(new[] { "终点", "起点" }, 标记.OrderBy(n => n, System.StringComparer.Ordinal));
         运行();
         做("drag 0 0 300 0", "wait 30", "drag 0 0 0 300", "wait 20");

@@ -140,10 +140,14 @@ namespace UnityEngine
         internal static void Awaken(GameObject g)
         {
             if (loading || !g.activeInHierarchy || !InScene(g)) return;
-            foreach (var b in g.components.OfType<MonoBehaviour>().ToArray())
-                if (!b.awoken) { b.awoken = true; Send(b, "Awake"); }
-            foreach (var child in g.transform.children.ToArray())
-                if (child.gameObject.activeSelf) Awaken(child.gameObject);
+            void Walk(GameObject o)
+            {
+                foreach (var b in o.components.OfType<MonoBehaviour>().ToArray())
+                    if (!b.awoken) { b.awoken = true; Send(b, "Awake"); }
+                foreach (var child in o.transform.children.ToArray())
+                    if (child.gameObject.activeSelf) Walk(child.gameObject);
+            }
+            Walk(g);
         }
 
         private static void StartPending()
@@ -239,8 +243,8 @@ namespace UnityEngine
                     if (all[i].gameObject != all[j].gameObject && Overlap(all[i], all[j])) now.Add((all[i], all[j]));
             foreach (var (a, b) in now.Where(p => !contacts.Contains(p)).ToArray())
             {
-                if (a && b) Message(a.gameObject, "OnTriggerEnter2D", b);
-                if (a && b) Message(b.gameObject, "OnTriggerEnter2D", a);
+                Message(a.gameObject, "OnTriggerEnter2D", b);
+                Message(b.gameObject, "OnTriggerEnter2D", a);
             }
             contacts = now;
             foreach (var c in all.OfType<BoxCollider2D>())
