@@ -98,8 +98,8 @@ public class UI_1 : MonoBehaviour, IBeginDragHandler, IDragHandler, IEndDragHand
         float x = Mathf.Abs(开始.x - 结束.x);
         float y = Mathf.Abs(开始.y - 结束.y);
         // A new swipe is ignored while the character is still moving, so the direction cannot
-        // change mid-slide.
-        if (操作_!=null && 移动 == false)
+        // change mid-slide; so is a tap that moved nowhere, which would set no direction.
+        if (操作_!=null && 移动 == false && x + y > 0)
         {
             移动 = true;
             // The larger axis wins; an exact tie counts as vertical.

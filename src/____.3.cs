@@ -38,12 +38,10 @@ public class 编辑操作 : MonoBehaviour, IBeginDragHandler, IEventSystemHandle
         if (操作_)
         {
             // Only the first swipe sets a direction; 移动 is never reset here, so later swipes are
-            // ignored.
-            if (移动 == false)
+            // ignored. A tap that moved nowhere sets no direction, so it starts no move.
+            if (移动 == false && z + c > 0)
             {
                 移动 = true;
-                // An equal start and end point on the chosen axis leaves the previous direction
-                // unchanged.
                 if (z > c) //左右移动
                 {
                     if (开始.x > 结束.x)

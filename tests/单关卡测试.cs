@@ -28,7 +28,7 @@ public class 单关卡测试 : 游戏
     public void 滑动停在墙前和终点上_返回主界面()
     {
         开始(new[] { 转弯 });
-        做("click 进入我的关卡 关卡我的创建栏/0/0/0", "wait 25", "drag 0 0 300 0", "wait 30");
+        做("click 进入我的关卡 关卡我的创建栏/0/0/0", "wait 25", "drag 5 5 5 5", "drag 0 0 300 0", "wait 30");
         Assert.Equal(new Vector3(3.5f, 1.5f, 0), 棋子);
         做("drag 0 0 0 300", "wait 30");
         Assert.Equal(2.5f, 棋子.y, 3);

@@ -37,7 +37,7 @@ public class 系统测试 : 游戏
     {
         进入();
         Assert.Equal(new Vector3(1.5f, 1.5f, 0), 棋子);
-        做("drag 0 0 300 100");
+        做("drag 5 5 5 5", "wait 5", "drag 0 0 300 100");
         Assert.Equal(1.6f, 棋子.x, 3);
         做("drag 0 0 0 300", "wait 30");
         Assert.Equal(new Vector3(3.5f, 1.5f, 0), 棋子);
