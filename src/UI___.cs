@@ -313,6 +313,10 @@ public class UI_按钮 : MonoBehaviour
             错误提示.text = "输入错误"+ st.Length.ToString();
             return;
         }
+        // A code whose fields do not decode (a size that is no number, say) is refused before it
+        // is stored, or every later reload would fail on it.
+        try { 解码(添加输入.text); }
+        catch (Exception) { 错误提示.text = "输入错误"; return; }
         错误提示.text = "输入正确";
         // The compressed input is stored as typed, not the decompressed text.
         数据储存_.BM_收藏地图数据.Add(添加输入.text);

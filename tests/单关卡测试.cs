@@ -57,7 +57,10 @@ public class 单关卡测试 : 游戏
         Assert.Equal("输入错误:J", 字("错误提示"));
         做("type 添加输入 " + new BJ_显示().CompressString("1111;#4,1,1,#0,0,0,"), "click 添加新地图");
         Assert.Equal("输入错误3", 字("错误提示"));
+        做("type 添加输入 " + 码("甲", 大小: "a,b,1,"), "click 添加新地图");
+        Assert.Equal("输入错误", 字("错误提示"));
         Assert.Equal("主界面", Engine.SceneName);
+        Assert.Equal("", PlayerPrefs.GetString("收藏关卡数据"));
         Assert.Equal("我的收藏：0", 字("收藏关卡总数"));
     }
 }
