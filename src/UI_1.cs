@@ -68,6 +68,7 @@ public class UI_1 : MonoBehaviour, IBeginDragHandler, IDragHandler, IEndDragHand
                 }
                 Destroy(Ti网格1位置.GetChild(i).gameObject);
             }
+            StopAllCoroutines();//停止未建完的地图
             StartCoroutine(地图生成());
         }
     }
@@ -169,6 +170,7 @@ public class UI_1 : MonoBehaviour, IBeginDragHandler, IDragHandler, IEndDragHand
         }
         // 关卡 must be a valid index into 数据库, or the lookup throws.
         data = 数据储存.数据库[关卡];
+        StopAllCoroutines();//停止未建完的地图
         StartCoroutine(地图生成());
     }
     public void 刷新方法()

@@ -262,6 +262,7 @@ public class 关卡 : MonoBehaviour
         if (编辑创建栏.transform.childCount != 0)
         {
             x = -1;
+            CancelInvoke("逐个an");
             InvokeRepeating("逐个an", 0, 0.5f);
         }
     }

@@ -202,6 +202,8 @@ namespace UnityEngine
             if (Step(r)) routines.Add(r);
         }
 
+        internal static void StopRoutines(MonoBehaviour owner) => routines.RemoveAll(r => ReferenceEquals(r.owner, owner));
+
         /// <summary>Runs a coroutine to its next yield; WaitForSeconds(t) resumes after t seconds, at least the next frame.</summary>
         private static bool Step(Routine r)
         {

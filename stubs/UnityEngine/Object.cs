@@ -51,6 +51,7 @@ namespace UnityEngine
         internal bool awoken, started;
         public static void print(object message) => Console.Error.WriteLine(message);
         public void StartCoroutine(IEnumerator routine) => Engine.StartRoutine(this, routine);
+        public void StopAllCoroutines() => Engine.StopRoutines(this);
         public void InvokeRepeating(string methodName, float time, float repeatRate) =>
             Engine.invokes.Add(new Engine.Invocation(this, methodName, Engine.Frames(time), Math.Max(1, Engine.Frames(repeatRate))));
         public void CancelInvoke(string methodName) =>
