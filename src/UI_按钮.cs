@@ -175,17 +175,17 @@ public class UI_按钮 : MonoBehaviour
     {
         // Children are removed from the last index down; Destroy takes effect at frame end, so the
         // child count does not shrink inside the loop.
-        for (int i = ((Component)关卡我的创建栏).transform.childCount; i > 0; i--)
+        for (int i = 关卡我的创建栏.transform.childCount; i > 0; i--)
         {
-            if (((Component)关卡我的创建栏).transform.childCount == 0) { break; }
-            Destroy(((Component)((Component)关卡我的创建栏).transform.GetChild(i - 1)).gameObject);
+            if (关卡我的创建栏.transform.childCount == 0) { break; }
+            Destroy(关卡我的创建栏.transform.GetChild(i - 1).gameObject);
         }
 
         for (int i = 0; i < 数据储存_.D_我的地图数据.Count; i++)
         {
             GameObject 创建物 = Instantiate(我的编辑关卡obj, 关卡我的创建栏);
-            ((Component)创建物.transform.GetChild(0).GetChild(0)).GetComponent<Text>().text = i.ToString();
-            ((Component)创建物.transform.GetChild(0).GetChild(1)).GetComponent<Text>().text = 数据储存_.D_我的地图数据[i].作者;
+            创建物.transform.GetChild(0).GetChild(0).GetComponent<Text>().text = i.ToString();
+            创建物.transform.GetChild(0).GetChild(1).GetComponent<Text>().text = 数据储存_.D_我的地图数据[i].作者;
             创建物.SetActive(true);
         }
     }
@@ -195,41 +195,41 @@ public class UI_按钮 : MonoBehaviour
     /// </summary>
     public void 关卡我的_()
     {
-        for (int i = ((Component)关卡我的创建栏).transform.childCount; i > 0; i--)
+        for (int i = 关卡我的创建栏.transform.childCount; i > 0; i--)
         {
-            if (((Component)关卡我的创建栏).transform.childCount == 0) { break; }
-            ((Component)((Component)关卡我的创建栏).transform.GetChild(i - 1)).gameObject.SetActive(false);
+            if (关卡我的创建栏.transform.childCount == 0) { break; }
+            关卡我的创建栏.transform.GetChild(i - 1).gameObject.SetActive(false);
         }
 
     }
     public void 关卡收藏()
     {
-        for (int i = ((Component)关卡收藏创建栏).transform.childCount; i > 0; i--)
+        for (int i = 关卡收藏创建栏.transform.childCount; i > 0; i--)
         {
-            if (((Component)关卡收藏创建栏).transform.childCount == 0) { break; }
-            Destroy(((Component)((Component)关卡收藏创建栏).transform.GetChild(i - 1)).gameObject);
+            if (关卡收藏创建栏.transform.childCount == 0) { break; }
+            Destroy(关卡收藏创建栏.transform.GetChild(i - 1).gameObject);
         }
         for (int i = 0; i < 数据储存_.D_收藏地图数据.Count; i++)
         {
             GameObject 创建物 = Instantiate(收藏编辑关卡obj, 关卡收藏创建栏);
-            ((Component)创建物.transform.GetChild(0).GetChild(0)).GetComponent<Text>().text = i.ToString();
-            ((Component)创建物.transform.GetChild(0).GetChild(1)).GetComponent<Text>().text = 数据储存_.D_收藏地图数据[i].作者;
+            创建物.transform.GetChild(0).GetChild(0).GetComponent<Text>().text = i.ToString();
+            创建物.transform.GetChild(0).GetChild(1).GetComponent<Text>().text = 数据储存_.D_收藏地图数据[i].作者;
             创建物.SetActive(true);
         }
     }
     public void 编辑我的()
     {
-        for (int i = ((Component)编辑我的创建栏).transform.childCount; i > 0; i--)
+        for (int i = 编辑我的创建栏.transform.childCount; i > 0; i--)
         {
-            if (((Component)编辑我的创建栏).transform.childCount == 0) { break; }
-            Destroy(((Component)((Component)编辑我的创建栏).transform.GetChild(i - 1)).gameObject);
+            if (编辑我的创建栏.transform.childCount == 0) { break; }
+            Destroy(编辑我的创建栏.transform.GetChild(i - 1).gameObject);
         }
 
         for (int i = 0; i < 数据储存_.D_我的地图数据.Count; i++)
         {
             GameObject 创建物 = Instantiate(编辑我的关卡obj, 编辑我的创建栏);
-            ((Component)创建物.transform.GetChild(0).GetChild(0)).GetComponent<Text>().text = i.ToString();
-            ((Component)创建物.transform.GetChild(0).GetChild(1)).GetComponent<Text>().text = 数据储存_.D_我的地图数据[i].作者;
+            创建物.transform.GetChild(0).GetChild(0).GetComponent<Text>().text = i.ToString();
+            创建物.transform.GetChild(0).GetChild(1).GetComponent<Text>().text = 数据储存_.D_我的地图数据[i].作者;
             创建物.SetActive(true);
         }
     }
@@ -252,7 +252,7 @@ public class UI_按钮 : MonoBehaviour
     }
     public void 选择删除我的关卡(Text G)
     {
-        Destroy(((Component)((Component)G).transform.parent.parent).gameObject);
+        Destroy(G.transform.parent.parent.gameObject);
         // The code is removed by index, then everything is saved and reloaded, so the remaining
         // rows are renumbered when the lists are rebuilt.
         数据储存_.BM_我的地图数据.Remove(数据储存_.BM_我的地图数据[int.Parse(G.text)]);
@@ -263,7 +263,7 @@ public class UI_按钮 : MonoBehaviour
     }
     public void 选择删除收藏关卡(Text G)
     {
-        Destroy(((Component)((Component)G).transform.parent.parent).gameObject);
+        Destroy(G.transform.parent.parent.gameObject);
         数据储存_.BM_收藏地图数据.Remove(数据储存_.BM_收藏地图数据[int.Parse(G.text)]);
         数据储存_.保存收藏地图数据();
         读取数据();
