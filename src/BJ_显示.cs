@@ -7,7 +7,6 @@ using UnityEngine;
 using UnityEngine.SceneManagement;
 using UnityEngine.Tilemaps;
 using UnityEngine.UI;
-using Vector3 = UnityEngine.Vector3;
 
 /// <summary>
 /// Editor scene controller: painting tiles, checking the level, and packing it into the shareable

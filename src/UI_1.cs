@@ -87,7 +87,6 @@ public class UI_1 : MonoBehaviour, IBeginDragHandler, IDragHandler, IEndDragHand
     public void OnBeginDrag(PointerEventData eventData)
     {
         开始 = new Vector3(0, 0, 0);
-        开始 = new Vector3(0, 0, 0);
         开始 = Input.mousePosition;
     }
     public void OnDrag(PointerEventData eventData)
@@ -212,7 +211,6 @@ public class UI_1 : MonoBehaviour, IBeginDragHandler, IDragHandler, IEndDragHand
             for (int x = 包围盒.xMin; x < 包围盒.xMax; x++)
             {
                 Vector3Int v3int1 = new Vector3Int(x, y, 0);
-                Vector3Int v3int2 = new Vector3Int(x + 1, y - 1, 0);
                 print(y2 + "  " + x2);
                 if (data.xy[y2][x2] == 0)
                 {

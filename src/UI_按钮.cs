@@ -67,8 +67,7 @@ public class UI_按钮 : MonoBehaviour
         // all three numbers.
         Vector3Int MAXsize =  new Vector3Int(int.Parse(数据1[0]), int.Parse(数据1[1]),0);
         map.包围盒.size = MAXsize;
-        Vector3Int Vector3Int = new Vector3Int(int.Parse(数据2[0]), int.Parse(数据2[1]), int.Parse(数据2[2]));
-        map.包围盒.position = Vector3Int;
+        map.包围盒.position = new Vector3Int(int.Parse(数据2[0]), int.Parse(数据2[1]), int.Parse(数据2[2]));
 
         map.xy.Clear();
         foreach (string sz in 坐标)
@@ -126,15 +125,15 @@ public class UI_按钮 : MonoBehaviour
 
         // GetString returns an empty string rather than null for a missing key, so these checks
         // always pass and an empty store just yields no entries.
-        if ((PlayerPrefs.GetString("系统关卡数据")).ToString()!=null)
+        if (PlayerPrefs.GetString("系统关卡数据") != null)
         {
             读取文本(PlayerPrefs.GetString("系统关卡数据"), 数据储存_.BM_系统地图数据);
         }
-        if ((PlayerPrefs.GetString("我的关卡数据")).ToString() != null)
+        if (PlayerPrefs.GetString("我的关卡数据") != null)
         {
             读取文本(PlayerPrefs.GetString("我的关卡数据"), 数据储存_.BM_我的地图数据);
         }
-        if ((PlayerPrefs.GetString("收藏关卡数据")).ToString() != null)
+        if (PlayerPrefs.GetString("收藏关卡数据") != null)
         {
             读取文本(PlayerPrefs.GetString("收藏关卡数据"), 数据储存_.BM_收藏地图数据);
         }

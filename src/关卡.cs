@@ -98,7 +98,6 @@ public class 关卡 : MonoBehaviour
     public void OnBeginDrag()
     {
         开始 = new Vector3(0, 0, 0);
-        开始 = new Vector3(0, 0, 0);
         开始 = Input.mousePosition;
     }
     /// <summary>

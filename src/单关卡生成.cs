@@ -31,7 +31,6 @@ public class 单关卡生成 : MonoBehaviour
             for (int x = 包围盒.xMin; x < 包围盒.xMax; x++)
             {
                 Vector3Int v3int1 = new Vector3Int(x, y, 0);
-                Vector3Int v3int2 = new Vector3Int(x + 1, y - 1, 0);
                 if (data.xy[y2][x2] == 0)
                 {
                     Ti网格1.SetTile(v3int1, null);

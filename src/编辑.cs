@@ -17,7 +17,6 @@ public class 编辑 : MonoBehaviour
     public void OnBeginDrag()
     {
         开始 = new Vector3(0, 0, 0);
-        开始 = new Vector3(0, 0, 0);
         开始 = Input.mousePosition;
     }
     public void OnDrag()

@@ -13,7 +13,7 @@ public class 编辑器 : MonoBehaviour
     public 数据储存 数据储存_;
     void Awake()
     {
-        数据储存_.JS_数据_.名字 = PlayerPrefs.GetString("名字").ToString();
+        数据储存_.JS_数据_.名字 = PlayerPrefs.GetString("名字");
         // An empty name is treated as first launch: all stored data is wiped and the highest level
         // is reset to 0.
         if (数据储存_.JS_数据_.名字 == "")

@@ -5,7 +5,7 @@ using UnityEngine.SceneManagement;     //加载场景
 
 using UnityEngine.EventSystems;
 
-public class 编辑操作 : MonoBehaviour, IBeginDragHandler, IEventSystemHandler, IDragHandler, IEndDragHandler
+public class 编辑操作 : MonoBehaviour, IBeginDragHandler, IDragHandler, IEndDragHandler
 {
 
     public static  编辑操作 编辑操作_;
