@@ -7,14 +7,14 @@ using UnityEngine;
 public class P : MonoBehaviour
 {
     public BoxCollider2D box2d;
-    private float F;
-    private bool b;
+    private float 距离;
+    private bool 判断中;
     private GameObject obj;
     public int 测试;
     // Update is called once per frame
     void Update()
     {
-        if (b)
+        if (判断中)
         {
             距离判断();
         }
@@ -23,10 +23,10 @@ public class P : MonoBehaviour
     {
         Vector3 v = transform.position;
         Vector3 v2 = obj.transform.position;
-        F = Vector2.Distance(v, v2);
+        距离 = Vector2.Distance(v, v2);
         // A threshold of 0.05 units means the player must reach roughly the cell centre, not just
         // touch the trigger.
-        if (F <= 0.05)
+        if (距离 <= 0.05)
         {
             // Mode 0 stops play and advances the level; mode 1 ends a test run and restarts it;
             // mode 2 only stops movement and keeps checking.
@@ -36,7 +36,7 @@ public class P : MonoBehaviour
                 UI_1.uI.wsad = null;
                 动画控制器.an控制器.an_地图_y.SetBool("yn", false);
                 UI_1.uI.关卡加();
-                b = false;
+                判断中 = false;
             }
             else if (测试 == 1)
             {
@@ -44,7 +44,7 @@ public class P : MonoBehaviour
                 编辑操作.编辑操作_.wsad = null;
                 BJ_显示.BJ_显示_.运行测试完成();
                 BJ_显示.BJ_显示_.运行测试();
-                b = false;
+                判断中 = false;
             }
             else if (测试 == 2)
             {
@@ -58,7 +58,7 @@ public class P : MonoBehaviour
     {
         if (collision.gameObject.tag == "Player")
         {
-            b = true;
+            判断中 = true;
             obj = collision.gameObject;
         }
     }

@@ -21,8 +21,8 @@ public class 关卡 : MonoBehaviour
     public GameObject 我的收藏;
     public GameObject 数据内容, 关卡列表, 子滑动;
     public RectTransform tra_子;
-    private int x = -1;
-    private float x_ = 0;
+    private int 显示序号 = -1;
+    private float 过度缩放 = 0;
     public 数据储存 数据储存_;
     void Start()
     {
@@ -33,9 +33,9 @@ public class 关卡 : MonoBehaviour
     /// </summary>
     public void 关卡过度an()
     {
-        // The coroutine grows from x_, so it must be reset to 0 first, or a second open would
+        // The coroutine grows from 过度缩放, so it must be reset to 0 first, or a second open would
         // start part-way.
-        x_ = 0;
+        过度缩放 = 0;
         StartCoroutine(编辑按钮翻页an());
     }
     /// <summary>
@@ -47,8 +47,8 @@ public class 关卡 : MonoBehaviour
         关卡过度.localScale = new Vector3(0, 0, 0);
         while (关卡过度.localScale.x < 1)
         {
-            x_ += 0.02f;
-            Vector3 v3 = new Vector3(x_, x_, 0);
+            过度缩放 += 0.02f;
+            Vector3 v3 = new Vector3(过度缩放, 过度缩放, 0);
             关卡过度.localScale = v3;
             yield return new WaitForSeconds(0);
         }
@@ -59,8 +59,8 @@ public class 关卡 : MonoBehaviour
     /// </summary>
     public void 关卡过度an关闭()
     {
-        // The close coroutine counts down from x_, so it must start at 1, which is full size.
-        x_ = 1;
+        // The close coroutine counts down from 过度缩放, so it must start at 1, which is full size.
+        过度缩放 = 1;
         StartCoroutine(编辑按钮翻页an关闭());
     }
     /// <summary>
@@ -70,8 +70,8 @@ public class 关卡 : MonoBehaviour
     {
         while (关卡过度.localScale.x > 0)
         {
-            x_ -= 0.02f;
-            Vector3 v3 = new Vector3(x_, x_, 0);
+            过度缩放 -= 0.02f;
+            Vector3 v3 = new Vector3(过度缩放, 过度缩放, 0);
             关卡过度.localScale = v3;
             yield return new WaitForSeconds(0);
         }
@@ -256,11 +256,11 @@ public class 关卡 : MonoBehaviour
     }
     private void 显示编辑关卡()
     {
-        // x starts at -1 because 逐个an increments it before use, so the first child shown has index
+        // 显示序号 starts at -1 because 逐个an increments it before use, so the first child shown has index
         // 0.
         if (编辑创建栏.transform.childCount != 0)
         {
-            x = -1;
+            显示序号 = -1;
             CancelInvoke("逐个an");
             InvokeRepeating("逐个an", 0, 0.5f);
         }
@@ -271,10 +271,10 @@ public class 关卡 : MonoBehaviour
     /// </summary>
     void 逐个an()
     {
-        x += 1;
-        if (x <= 编辑创建栏.transform.childCount - 1 && tra_主.sizeDelta.y > 600)
+        显示序号 += 1;
+        if (显示序号 <= 编辑创建栏.transform.childCount - 1 && tra_主.sizeDelta.y > 600)
         {
-            编辑创建栏.transform.GetChild(x).gameObject.SetActive(true);
+            编辑创建栏.transform.GetChild(显示序号).gameObject.SetActive(true);
         }
         else
         {

@@ -33,16 +33,16 @@ public class 编辑操作 : MonoBehaviour, IBeginDragHandler, IDragHandler, IEnd
     {
         // The larger of the horizontal and vertical distance picks the axis; a tie counts as
         // vertical.
-        float z = Mathf.Abs(开始.x - 结束.x);
-        float c = Mathf.Abs(开始.y - 结束.y);
+        float x = Mathf.Abs(开始.x - 结束.x);
+        float y = Mathf.Abs(开始.y - 结束.y);
         if (操作_)
         {
             // Only the first swipe sets a direction; 移动 is never reset here, so later swipes are
             // ignored. A tap that moved nowhere sets no direction, so it starts no move.
-            if (移动 == false && z + c > 0)
+            if (移动 == false && x + y > 0)
             {
                 移动 = true;
-                if (z > c) //左右移动
+                if (x > y) //左右移动
                 {
                     if (开始.x > 结束.x)
                     {
