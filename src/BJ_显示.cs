@@ -662,7 +662,8 @@ public class BJ_显示 : MonoBehaviour
         catch (Exception ex)
         {
 
-            // Shown for any failure, including invalid base64 caught later by the caller.
+            // Shown for any failure to unzip; text that is not base64 fails in DecompressString
+            // before this runs.
             UI_按钮.UI_按钮_.错误提示.text = "输入错误:J";
             throw new Exception(ex.Message);
         }
